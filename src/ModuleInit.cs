@@ -1,6 +1,7 @@
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using MenuModule.Services;
 using MenuModule.Views;
 

@@ -12,7 +12,7 @@ using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Common.ServiceAgent.CommonWCFAgent;
 using MenuModule.Services;
 using Common.SmartePDSService;

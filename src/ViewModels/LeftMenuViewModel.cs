@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Common.SmartePDSService;
 using MenuModule.Services;
 using MenuModule.Models;

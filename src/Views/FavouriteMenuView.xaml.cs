@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using MenuModule.ViewModels;
 using System.Windows;
 using Common;
-using ModelEntity;
 
 #endregion
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Diagnostics.CodeAnalysis;
 using MenuModule.ViewModels;
 using Common;
-using ModelEntity;
 
 #endregion
 

@@ -66,7 +66,7 @@ namespace DevExpress.Xpf.Grid
             set { SetValue(ItemsSourceProperty, value); }
         }
 
-        public ObservableCollection<GridColumn> Columns { get; private set; }
+        public ObservableCollection<GridColumn> Columns { get; set; }
 
         public TableView View
         {
@@ -180,7 +180,7 @@ namespace DevExpress.Xpf.Grid
             set { SetValue(ItemsSourceProperty, value); }
         }
 
-        public ObservableCollection<TreeListColumn> Columns { get; private set; }
+        public ObservableCollection<TreeListColumn> Columns { get; set; }
 
         public TreeListView View
         {

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Common.CustomControls
+{
+    public class wcFavouriteListControl : UserControl
+    {
+    }
+}
