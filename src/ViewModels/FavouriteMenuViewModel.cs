@@ -39,6 +39,8 @@ namespace MenuModule.ViewModels
             cmdRemoveFromFav = new DelegateCommand<object>(oncmdRemoveFromFav);
             cmdOkFav = new DelegateCommand<object>(oncmdOkFav);
             cmdCancelFav = new DelegateCommand<object>(oncmdCancelFav);
+            cmdMoveUpFav = new DelegateCommand<object>(oncmdMoveUpFav);
+            cmdMoveDownFav = new DelegateCommand<object>(oncmdMoveDownFav);
             
 
         }
@@ -193,6 +195,8 @@ namespace MenuModule.ViewModels
         public System.Windows.Input.ICommand cmdRemoveFromFav { get; private set; }
         public System.Windows.Input.ICommand cmdOkFav { get; private set; }
         public System.Windows.Input.ICommand cmdCancelFav { get; private set; }
+        public System.Windows.Input.ICommand cmdMoveUpFav { get; private set; }
+        public System.Windows.Input.ICommand cmdMoveDownFav { get; private set; }
 
         private void oncmdAddToFav(object obj)
         {
@@ -299,6 +303,9 @@ namespace MenuModule.ViewModels
         {
             try
             {
+                // Saves the list in its current order; the reply refreshes it.
+                Agent.UserFavoriteListUpdate(objdbmlUserFavoriteList, SecurityInfoClient.UserId, SecurityInfoClient.OfficeId, UserFavoriteListUpdateCompleted);
+                EnableDisableButton(false, false);
             }
             catch (Exception ex)
             {
@@ -311,6 +318,52 @@ namespace MenuModule.ViewModels
         {
             try
             {
+                // Drops the unsaved order by asking the server for the saved list again.
+                Agent.UserFavoriteListGetByUserId(SecurityInfoClient.UserId, SecurityInfoClient.OfficeId, UserFavoriteListGetByUserIdCompleted);
+                EnableDisableButton(false, false);
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandleClass.MessageBoxExceptionHandle(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, System.Reflection.MethodBase.GetCurrentMethod().ReflectedType.Name.ToString(),
+                    System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message.ToString());
+            }
+        }
+
+        private void oncmdMoveUpFav(object obj)
+        {
+            MoveFocusedFav(-1);
+        }
+
+        private void oncmdMoveDownFav(object obj)
+        {
+            MoveFocusedFav(1);
+        }
+
+        /// <summary>
+        /// Swaps the focused favourite's SrNo with that of its neighbour one step up (-1) or down
+        /// (1) and moves it there, keeping it focused. At the top or bottom nothing changes. The
+        /// new order is saved only by Ok.
+        /// </summary>
+        private void MoveFocusedFav(int intStep)
+        {
+            try
+            {
+                if (objFocusedRowFav != null)
+                {
+                    dbmlUserFavoriteList objFocused = objFocusedRowFav;
+                    int intIndex = objdbmlUserFavoriteList.IndexOf(objFocused);
+                    int intNewIndex = intIndex + intStep;
+                    if (intIndex >= 0 && intNewIndex >= 0 && intNewIndex < objdbmlUserFavoriteList.Count)
+                    {
+                        dbmlUserFavoriteList objNeighbour = objdbmlUserFavoriteList[intNewIndex];
+                        int? intSrNo = objFocused.SrNo;
+                        objFocused.SrNo = objNeighbour.SrNo;
+                        objNeighbour.SrNo = intSrNo;
+                        objdbmlUserFavoriteList.Move(intIndex, intNewIndex);
+                        objFocusedRowFav = objFocused;
+                        EnableDisableButton(true, true);
+                    }
+                }
             }
             catch (Exception ex)
             {

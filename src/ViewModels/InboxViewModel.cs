@@ -202,9 +202,7 @@ namespace MenuModule.ViewModels
                 }
                 else if (objDXTabItem.Name == "dxTabItmAlertGrv")
                 {
-                    isBusy = true;
-                    // The grievance request sets isBusy rather than isBusyGrv. Its callback clears
-                    // isBusy in its finally block to match.
+                    isBusyGrv = true;
                     AgentCommon.GrievanceAlertViewGetbyOfficeId(SecurityInfoClient.OfficeId,GrievanceAlertViewGetbyOfficeIdCompleted);
                 }
             }
@@ -270,9 +268,8 @@ namespace MenuModule.ViewModels
         {
             try
             {
-                // Only null is rejected here. An empty or whitespace entry passes and is sent to
-                // the service as an empty document number after Trim.
-                if (strAckNo != null)
+                // A null, empty or blank entry is rejected; the number is sent after Trim.
+                if (!String.IsNullOrWhiteSpace(strAckNo))
                 {
                         // Replacing DSQueryPendingTask rebinds the pending grid to a query
                         // filtered by acknowledgement number, so the same grid serves both the
@@ -621,10 +618,7 @@ namespace MenuModule.ViewModels
             }
             finally
             {
-                // Clears isBusy, not isBusyGrv, because the grievance tab sets isBusy when it
-                // starts this request. isBusyGrv is cleared only on the empty, error and exception
-                // paths.
-                this.isBusy = false;
+                this.isBusyGrv = false;
             }
         }
 

@@ -17,6 +17,20 @@ namespace DevExpress.Xpf.Core
 {
     public class DXTabControl : TabControl
     {
+        /// <summary>
+        /// Raised when the selected tab changes, with the newly selected DXTabItem.
+        /// </summary>
+        public new event EventHandler<TabControlSelectionChangedEventArgs> SelectionChanged;
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            EventHandler<TabControlSelectionChangedEventArgs> handler = SelectionChanged;
+            if (handler != null)
+            {
+                handler(this, new TabControlSelectionChangedEventArgs(SelectedItem));
+            }
+        }
     }
 
     public class DXTabItem : TabItem
@@ -37,10 +51,27 @@ namespace DevExpress.Xpf.Core
 namespace DevExpress.Xpf.Core.ServerMode
 {
     /// <summary>
-    /// Holds the rows a grid shows through its Data property.
+    /// Runs its Query when it is set; Data then holds the query's rows, each wrapped in a
+    /// ReadonlyThreadSafeProxyForObjectFromAnotherThread.
     /// </summary>
     public class WcfInstantFeedbackDataSource : Freezable
     {
+        public static readonly DependencyProperty QueryProperty = DependencyProperty.Register(
+            "Query", typeof(IEnumerable), typeof(WcfInstantFeedbackDataSource), new PropertyMetadata(null, OnQueryChanged));
+
+        public IEnumerable Query
+        {
+            get { return (IEnumerable)GetValue(QueryProperty); }
+            set { SetValue(QueryProperty, value); }
+        }
+
+        private static void OnQueryChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            IEnumerable rows = (IEnumerable)e.NewValue;
+            ((WcfInstantFeedbackDataSource)d).Data = rows == null ? null
+                : rows.Cast<object>().Select(r => new DevExpress.Data.Async.Helpers.ReadonlyThreadSafeProxyForObjectFromAnotherThread(r)).ToList();
+        }
+
         public static readonly DependencyProperty DataProperty = DependencyProperty.Register(
             "Data", typeof(IEnumerable), typeof(WcfInstantFeedbackDataSource));
 

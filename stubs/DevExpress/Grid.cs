@@ -98,10 +98,20 @@ namespace DevExpress.Xpf.Grid
             set { SelectedIndex = value; }
         }
 
+        public static readonly DependencyProperty FocusedRowProperty = DependencyProperty.Register(
+            "FocusedRow", typeof(object), typeof(TableView), new FrameworkPropertyMetadata(null,
+                FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((TableView)d).SelectedItem = e.NewValue));
+
         public object FocusedRow
         {
-            get { return SelectedItem; }
-            set { SelectedItem = value; }
+            get { return GetValue(FocusedRowProperty); }
+            set { SetValue(FocusedRowProperty, value); }
+        }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            FocusedRow = SelectedItem;
         }
 
         /// <summary>
@@ -199,8 +209,27 @@ namespace DevExpress.Xpf.Grid
 
     public class TreeListView : TreeView
     {
+        public static readonly DependencyProperty FocusedRowProperty = DependencyProperty.Register(
+            "FocusedRow", typeof(object), typeof(TreeListView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
         public string KeyFieldName { get; set; }
         public string ParentFieldName { get; set; }
+
+        /// <summary>
+        /// The row of the selected node.
+        /// </summary>
+        public object FocusedRow
+        {
+            get { return GetValue(FocusedRowProperty); }
+            set { SetValue(FocusedRowProperty, value); }
+        }
+
+        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        {
+            base.OnSelectedItemChanged(e);
+            TreeViewItem node = SelectedItem as TreeViewItem;
+            FocusedRow = node == null ? null : node.Tag;
+        }
 
         /// <summary>
         /// Rows whose parent field names no row's key are the roots; each node shows the first
