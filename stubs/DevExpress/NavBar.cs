@@ -31,7 +31,7 @@ namespace DevExpress.Xpf.NavBar
         /// <summary>
         /// The group is shown only while this is true.
         /// </summary>
-        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register(
+        public static new readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register(
             "IsVisible", typeof(bool), typeof(NavBarGroup), new PropertyMetadata(true,
                 (d, e) => ((NavBarGroup)d).Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed));
 
