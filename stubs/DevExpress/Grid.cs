@@ -48,16 +48,22 @@ namespace DevExpress.Xpf.Grid
     {
     }
 
-    public class GridControl : ContentControl
+    internal interface IRowsView
     {
-        public const int InvalidRowHandle = int.MinValue;
+        void Show(IEnumerable rows, IEnumerable<ColumnBase> columns);
+    }
 
+    /// <summary>
+    /// Shows its View with its rows and columns.
+    /// </summary>
+    public class DataControlBase<TColumn, TView> : ContentControl where TColumn : ColumnBase where TView : class
+    {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
-            "ItemsSource", typeof(object), typeof(GridControl), new PropertyMetadata(null, (d, e) => ((GridControl)d).Refresh()));
+            "ItemsSource", typeof(object), typeof(DataControlBase<TColumn, TView>), new PropertyMetadata(null, (d, e) => ((DataControlBase<TColumn, TView>)d).Refresh()));
 
-        public GridControl()
+        public DataControlBase()
         {
-            Columns = new ObservableCollection<GridColumn>();
+            Columns = new ObservableCollection<TColumn>();
         }
 
         public object ItemsSource
@@ -66,24 +72,30 @@ namespace DevExpress.Xpf.Grid
             set { SetValue(ItemsSourceProperty, value); }
         }
 
-        public ObservableCollection<GridColumn> Columns { get; set; }
+        public ObservableCollection<TColumn> Columns { get; set; }
 
-        public TableView View
+        public TView View
         {
-            get { return Content as TableView; }
+            get { return Content as TView; }
             set { Content = value; Refresh(); }
         }
 
         private void Refresh()
         {
-            if (View != null)
+            IRowsView view = View as IRowsView;
+            if (view != null)
             {
-                View.Show(ItemsSource as IEnumerable, Columns);
+                view.Show(ItemsSource as IEnumerable, Columns);
             }
         }
     }
 
-    public class TableView : DataGrid
+    public class GridControl : DataControlBase<GridColumn, TableView>
+    {
+        public const int InvalidRowHandle = int.MinValue;
+    }
+
+    public class TableView : DataGrid, IRowsView
     {
         public TableView()
         {
@@ -118,7 +130,7 @@ namespace DevExpress.Xpf.Grid
         /// Shows the rows with a column per grid column; with none, a column per property of the
         /// first row (of the row a server-mode proxy wraps).
         /// </summary>
-        internal void Show(IEnumerable rows, IEnumerable<ColumnBase> columns)
+        void IRowsView.Show(IEnumerable rows, IEnumerable<ColumnBase> columns)
         {
             List<ColumnBase> lstColumns = columns.ToList();
             object first = rows == null ? null : rows.Cast<object>().FirstOrDefault();
@@ -174,40 +186,11 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
-    public class TreeListControl : ContentControl
+    public class TreeListControl : DataControlBase<TreeListColumn, TreeListView>
     {
-        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
-            "ItemsSource", typeof(object), typeof(TreeListControl), new PropertyMetadata(null, (d, e) => ((TreeListControl)d).Refresh()));
-
-        public TreeListControl()
-        {
-            Columns = new ObservableCollection<TreeListColumn>();
-        }
-
-        public object ItemsSource
-        {
-            get { return GetValue(ItemsSourceProperty); }
-            set { SetValue(ItemsSourceProperty, value); }
-        }
-
-        public ObservableCollection<TreeListColumn> Columns { get; set; }
-
-        public TreeListView View
-        {
-            get { return Content as TreeListView; }
-            set { Content = value; Refresh(); }
-        }
-
-        private void Refresh()
-        {
-            if (View != null)
-            {
-                View.Show(ItemsSource as IEnumerable, Columns);
-            }
-        }
     }
 
-    public class TreeListView : TreeView
+    public class TreeListView : TreeView, IRowsView
     {
         public static readonly DependencyProperty FocusedRowProperty = DependencyProperty.Register(
             "FocusedRow", typeof(object), typeof(TreeListView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
@@ -235,7 +218,7 @@ namespace DevExpress.Xpf.Grid
         /// Rows whose parent field names no row's key are the roots; each node shows the first
         /// visible column's value.
         /// </summary>
-        internal void Show(IEnumerable rows, IEnumerable<ColumnBase> columns)
+        void IRowsView.Show(IEnumerable rows, IEnumerable<ColumnBase> columns)
         {
             Items.Clear();
             if (rows == null)

@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Common;
 using Common.ServiceAgent.MasterWCFAgent;
@@ -75,6 +76,42 @@ namespace MenuModule.Tests
             finally
             {
                 fixture.Start();
+            }
+        }
+
+        [Fact]
+        public async Task CallbackRunsOnCallersSynchronizationContext()
+        {
+            PostingContext context = new PostingContext();
+            SynchronizationContext seen = null;
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                UserFavoriteListGetByUserIdCompletedEventArgs e = await ServerFixture.Callback<UserFavoriteListGetByUserIdCompletedEventArgs>(
+                    c => new MasterWCFagent().UserFavoriteListGetByUserId(1, 10, (sender, args) => { seen = SynchronizationContext.Current; c(sender, args); }));
+
+                Assert.Same(context, seen);
+                Assert.Null(e.Error);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
+
+        /// <summary>
+        /// Runs what is posted to it on a worker, with itself as the current context there.
+        /// </summary>
+        private class PostingContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                ThreadPool.QueueUserWorkItem(s =>
+                {
+                    SetSynchronizationContext(this);
+                    d(state);
+                });
             }
         }
 
