@@ -69,6 +69,7 @@ namespace MenuModule.ViewModels
         {
             try
             {
+                navigationInteractionRequest = new InteractionRequest<Confirmation>();
                 cmdMouseDoubleClickInbox = new DelegateCommand<System.Windows.Input.MouseButtonEventArgs>(oncmdMouseDoubleClickInbox);
 
                 cmdMouseDoubleClickAlert = new DelegateCommand<System.Windows.Input.MouseButtonEventArgs>(oncmdMouseDoubleClickAlert);
