@@ -429,7 +429,7 @@ namespace MenuModule.ViewModels
         /// Loads the business processes for the signed-in user and office, then rebuilds every
         /// section tree and its visibility. It runs on a background thread from the constructor and
         /// on the UI thread from F5, and it raises property changes from whichever thread calls it.
-        /// Any exception, including a failed service call, is swallowed here, so the menu just
+        /// Any exception, including a failed service call, is shown in a message box, and the menu
         /// keeps its previous state.
         /// </summary>
         void BusinessProcessGetByUserIdOfficeIdCompleted()
@@ -481,8 +481,9 @@ namespace MenuModule.ViewModels
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Common.ExceptionHandleClass.MessageBoxExceptionHandle(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, System.Reflection.MethodBase.GetCurrentMethod().ReflectedType.Name.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message.ToString());
             }
 
         }
@@ -557,13 +558,12 @@ namespace MenuModule.ViewModels
                     objBusinessProcessTreeNew.BusinessProcess = item.BusinessProcessName;
                     objBusinessProcessTreeNew.BusinessProcessId = item.BusinessProcessId;
                     // A null ParentBusinessProcessId cannot reach here, since the filter matched
-                    // it to intBPId. WorkFlowId on the next lines has no such guard, so a null
-                    // there throws and stops the rest of this level.
+                    // it to intBPId. An entry with no WorkFlowId gets 0.
                     objBusinessProcessTreeNew.ParentBusinessProcessId = item.ParentBusinessProcessId.Value;
                     objBusinessProcessTreeNew.ViewName = item.ViewName;
                     objBusinessProcessTreeNew.TabTitleHin = item.TabTitleHindi;
                     objBusinessProcessTreeNew.TabTitleEng = item.TabTitle;
-                    objBusinessProcessTreeNew.WorkFlowId = item.WorkFlowId.Value;
+                    objBusinessProcessTreeNew.WorkFlowId = item.WorkFlowId ?? 0;
                     objBusinessProcessTreeNew.ViewTitleHin = item.ViewTitleHindi;
                     objBusinessProcessTreeNew.ViewTitleEng = item.ViewTitle;
                     // With no page title, the business process name is used. For example, an entry
