@@ -91,8 +91,13 @@ namespace MenuModule.ViewModels
             {
                 _objAvailableBPFocused = value;
                 RaisePropertyChanged("objAvailableBPFocused");
-                // Add stays disabled while the focused item has children in the menu list. Only
-                // items with no child entries enable it.
+                // Add stays disabled while no item is focused, or while the focused item has
+                // children in the menu list. Only items with no child entries enable it.
+                if (objAvailableBPFocused == null || objdbmlBusinessProcessView == null)
+                {
+                    IsEnabledAddFav = false;
+                    return;
+                }
                 var objVal = objdbmlBusinessProcessView.Where(j => j.ParentBusinessProcessId == objAvailableBPFocused.BusinessProcessId);
                 if (objVal != null && objVal.Count() > 0)
                 {
@@ -179,16 +184,25 @@ namespace MenuModule.ViewModels
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ExceptionHandleClass.MessageBoxExceptionHandle(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, System.Reflection.MethodBase.GetCurrentMethod().ReflectedType.Name.ToString(),
+                    System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message.ToString());
             }
             finally { }
         }
 
         private void UserFavoriteListGetByUserIdCompleted(object sender, UserFavoriteListGetByUserIdCompletedEventArgs e)
         {
-            FillFavoriteList(e.Result);
+            try
+            {
+                FillFavoriteList(e.Result);
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandleClass.MessageBoxExceptionHandle(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, System.Reflection.MethodBase.GetCurrentMethod().ReflectedType.Name.ToString(),
+                    System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message.ToString());
+            }
         }
 
         public System.Windows.Input.ICommand cmdAddToFav { get; private set; }
@@ -378,8 +392,15 @@ namespace MenuModule.ViewModels
         /// </summary>
         private void UserFavoriteListUpdateCompleted(object sender, UserFavoriteListUpdateCompletedEventArgs e)
         {
-
-            FillFavoriteList(e.Result);
+            try
+            {
+                FillFavoriteList(e.Result);
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandleClass.MessageBoxExceptionHandle(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, System.Reflection.MethodBase.GetCurrentMethod().ReflectedType.Name.ToString(),
+                    System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message.ToString());
+            }
         }
 
         private void FillFavoriteList(returndbmlUserFavoriteList rList)
@@ -598,15 +619,16 @@ namespace MenuModule.ViewModels
                 // If parsing fails, TryParse leaves the id at 0.
                 int.TryParse(id, out i);
                 intBusinessProcessId = i;
-                CurrentItem = commonStatic.dbmlBusinessProcessList.FirstOrDefault(item => item.BusinessProcessId == Convert.ToInt32(id));
+                CurrentItem = commonStatic.dbmlBusinessProcessList.FirstOrDefault(item => item.BusinessProcessId == i);
                 // When both titles are present, the title becomes "ViewTitleHindi / ViewTitle".
                 // Otherwise it uses whichever of the two is non-empty, and falls back to
-                // BusinessProcessName when both are empty.
-                if (!string.IsNullOrEmpty(CurrentItem.ViewTitleHindi) && !string.IsNullOrEmpty(CurrentItem.ViewTitle))
+                // BusinessProcessName when both are empty. An id not in the list leaves the title
+                // unchanged.
+                if (CurrentItem != null && !string.IsNullOrEmpty(CurrentItem.ViewTitleHindi) && !string.IsNullOrEmpty(CurrentItem.ViewTitle))
                 {
                     ViewTitle = Convert.ToString(CurrentItem.ViewTitleHindi) + " / " + Convert.ToString(CurrentItem.ViewTitle);
                 }
-                else
+                else if (CurrentItem != null)
                 {
                     ViewTitle = !string.IsNullOrEmpty(CurrentItem.ViewTitleHindi) ? Convert.ToString(CurrentItem.ViewTitleHindi) : !string.IsNullOrEmpty(CurrentItem.ViewTitle) ? Convert.ToString(CurrentItem.ViewTitle) : CurrentItem.BusinessProcessName;
                 }
