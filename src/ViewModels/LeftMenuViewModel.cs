@@ -265,36 +265,36 @@ namespace MenuModule.ViewModels
             }
         }
 
-        private ObservableCollection<BusinessProcessTreeNew> _systemTranBusinessProcessTree;
+        private ObservableCollection<BusinessProcessTreeNew> _systemBusinessProcessTree;
         public ObservableCollection<BusinessProcessTreeNew> systemBusinessProcessTree
         {
-            get { return _systemTranBusinessProcessTree; }
+            get { return _systemBusinessProcessTree; }
             set
             {
-                _systemTranBusinessProcessTree = value;
+                _systemBusinessProcessTree = value;
                 RaisePropertyChanged("systemBusinessProcessTree");
             }
         }
 
-        private ObservableCollection<BusinessProcessTreeNew> _ControlPanelTranBusinessProcessTree;
+        private ObservableCollection<BusinessProcessTreeNew> _ControlPanelBusinessProcessTree;
         public ObservableCollection<BusinessProcessTreeNew> ControlPanelBusinessProcessTree
         {
-            get { return _ControlPanelTranBusinessProcessTree; }
+            get { return _ControlPanelBusinessProcessTree; }
             set
             {
-                _ControlPanelTranBusinessProcessTree = value;
+                _ControlPanelBusinessProcessTree = value;
                 RaisePropertyChanged("ControlPanelBusinessProcessTree");
             }
         }
         
 
-        private ObservableCollection<BusinessProcessTreeNew> _SCPrintTranBusinessProcessTree;
+        private ObservableCollection<BusinessProcessTreeNew> _SCPrintBusinessProcessTree;
         public ObservableCollection<BusinessProcessTreeNew> SCPrintBusinessProcessTree
         {
-            get { return _SCPrintTranBusinessProcessTree; }
+            get { return _SCPrintBusinessProcessTree; }
             set
             {
-                _SCPrintTranBusinessProcessTree = value;
+                _SCPrintBusinessProcessTree = value;
                 RaisePropertyChanged("SCPrintBusinessProcessTree");
             }
         }
@@ -383,21 +383,10 @@ namespace MenuModule.ViewModels
                     IRegionManager regionManager = ServiceLocator.Current.GetInstance<IRegionManager>();
 
                     int intBPId = ((BusinessProcessTreeNew)commandParameter).BusinessProcessId;
-                    int WorkFlowId = ((BusinessProcessTreeNew)commandParameter).WorkFlowId;
-                    string strTitle = ((BusinessProcessTreeNew)commandParameter).BusinessProcess;
                     string strViewName = ((BusinessProcessTreeNew)commandParameter).ViewName;
-
-                    string TabTitleHin = ((BusinessProcessTreeNew)commandParameter).TabTitleHin;
-                    string TabTitleEng = ((BusinessProcessTreeNew)commandParameter).TabTitleEng;
-
-                    string ViewTitleHin = ((BusinessProcessTreeNew)commandParameter).ViewTitleHin;
-                    string ViewTitleEng = ((BusinessProcessTreeNew)commandParameter).ViewTitleEng;
-                    string strPageTitle = ((BusinessProcessTreeNew)commandParameter).PageTitle;
                     UriQuery myQuery = new UriQuery();
                     if (intBPId != 0 && !String.IsNullOrEmpty(strViewName))
                     {
-                        myQuery = new UriQuery();
-
                         myQuery.Add("BusinessProcessId", intBPId.ToString());
                         myQuery.Add("DocId", "0");
                         myQuery.Add("AckNo", "0");
