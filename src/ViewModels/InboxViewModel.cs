@@ -137,14 +137,13 @@ namespace MenuModule.ViewModels
 
         // Command Mouse Double Click Inbox List
         public DelegateCommand<System.Windows.Input.MouseButtonEventArgs> cmdMouseDoubleClickInbox { get; private set; }
-        private void oncmdMouseDoubleClickInbox(System.Windows.Input.MouseButtonEventArgs obj)
+        private void oncmdMouseDoubleClickInbox(System.Windows.Input.MouseButtonEventArgs e)
         {
             try
             {
-                if (obj != null)
+                if (e != null)
                 {
 
-                    System.Windows.Input.MouseButtonEventArgs e = (System.Windows.Input.MouseButtonEventArgs)obj;
                     // Handle cell double-click event.
                     var view = e.Source as TableView;
                     int rowHandle = view.GetRowHandleByMouseEventArgs(e);
@@ -167,16 +166,16 @@ namespace MenuModule.ViewModels
                             viewparameters.Add("DocId", objrow.DocId.ToString());
                             viewparameters.Add("AckNo", objrow.DocumentNo);
 
-                            string x = objrow.ZZViewName;
+                            string strViewName = objrow.ZZViewName;
 
-                            if (!String.IsNullOrEmpty(x))
+                            if (!String.IsNullOrEmpty(strViewName))
                             {
                                 // The view name from the row plus the query string becomes a
                                 // relative navigation URI. For example, ViewName "DocView" with
                                 // BPId 5, DocId 12 and AckNo "A1" gives
                                 // "DocView?BusinessProcessId=5&DocId=12&AckNo=A1". Rows with no
                                 // view name do nothing.
-                                regionManager.RequestNavigate("MainRegion", new Uri(x + viewparameters.ToString(), UriKind.Relative));
+                                regionManager.RequestNavigate("MainRegion", new Uri(strViewName + viewparameters.ToString(), UriKind.Relative));
                             }
                         }
                     }
@@ -309,7 +308,7 @@ namespace MenuModule.ViewModels
         }
 
 
-        #region Navigaion 
+        #region Navigation 
         private readonly InteractionRequest<Confirmation> navigationInteractionRequest;
 
         public IInteractionRequest NavigationInteractionRequest
@@ -351,8 +350,7 @@ namespace MenuModule.ViewModels
         {
             // Always returns true, so navigating to the inbox again reuses this instance instead
             // of creating a new view.
-            bool blnreturn = true;
-            return blnreturn;
+            return true;
         }
 
         // Called when the implementer is being navigated away from.
@@ -370,10 +368,8 @@ namespace MenuModule.ViewModels
 
                 if (!String.IsNullOrEmpty(id))
                 {
-                    // intid is parsed but not used. The lookup below calls Convert.ToInt32, which
-                    // throws on a non-numeric id, and that exception reaches the catch block.
-                    int intid = 0; Int32.TryParse(id, out intid);
-
+                    // Convert.ToInt32 throws on a non-numeric id, and that exception reaches the
+                    // catch block.
                     this.CurrentItem = commonStatic.dbmlBusinessProcessList.FirstOrDefault(item => item.BusinessProcessId == Convert.ToInt32(id));
 
                     // Both titles present gives "Hindi / English". Otherwise the first non-empty
@@ -382,11 +378,11 @@ namespace MenuModule.ViewModels
                     // reaches the catch block.
                     if ((!String.IsNullOrEmpty(this.CurrentItem.ViewTitleHindi)) && (!String.IsNullOrEmpty(this.CurrentItem.ViewTitle)))
                     {
-                        this.ViewTitle = Convert.ToString(this.CurrentItem.ViewTitleHindi) + " / " + Convert.ToString(this.CurrentItem.ViewTitle);
+                        this.ViewTitle = this.CurrentItem.ViewTitleHindi + " / " + this.CurrentItem.ViewTitle;
                     }
                     else
                     {
-                        this.ViewTitle = (!String.IsNullOrEmpty(this.CurrentItem.ViewTitleHindi) ? Convert.ToString(this.CurrentItem.ViewTitleHindi) : (!String.IsNullOrEmpty(this.CurrentItem.ViewTitle) ? Convert.ToString(this.CurrentItem.ViewTitle) : this.CurrentItem.BusinessProcessName));
+                        this.ViewTitle = (!String.IsNullOrEmpty(this.CurrentItem.ViewTitleHindi) ? this.CurrentItem.ViewTitleHindi : (!String.IsNullOrEmpty(this.CurrentItem.ViewTitle) ? this.CurrentItem.ViewTitle : this.CurrentItem.BusinessProcessName));
                     }
                 }
 
@@ -397,7 +393,7 @@ namespace MenuModule.ViewModels
 
         #endregion
 
-        #region ObseravableCollections
+        #region ObservableCollections
         private ObservableCollection<dbmlWorkFlowActivityViewForAlertView> _objdbmlWorkFlowActivityViewForAlertViewList = new ObservableCollection<dbmlWorkFlowActivityViewForAlertView>();
         public ObservableCollection<dbmlWorkFlowActivityViewForAlertView> objdbmlWorkFlowActivityViewForAlertViewList
         {
@@ -416,14 +412,12 @@ namespace MenuModule.ViewModels
 
         // Command Mouse Double Click Alert List
         public DelegateCommand<System.Windows.Input.MouseButtonEventArgs> cmdMouseDoubleClickAlert { get; private set; }
-        private void oncmdMouseDoubleClickAlert(System.Windows.Input.MouseButtonEventArgs obj)
+        private void oncmdMouseDoubleClickAlert(System.Windows.Input.MouseButtonEventArgs e)
         {
             try
             {
-                if (obj != null)
+                if (e != null)
                 {
-
-                    System.Windows.Input.MouseButtonEventArgs e = (System.Windows.Input.MouseButtonEventArgs)obj;
 
                     // Handle cell double-click event.
                     var view = e.Source as TableView;
@@ -445,11 +439,11 @@ namespace MenuModule.ViewModels
                                 viewparameters.Add("DocId", objdbmlWorkFlowActivityViewForAlertViewrow.DocId.ToString());
                                 viewparameters.Add("AckNo", objdbmlWorkFlowActivityViewForAlertViewrow.DocumentNo);
 
-                                string x = objdbmlWorkFlowActivityViewForAlertViewrow.ZZViewName;
+                                string strViewName = objdbmlWorkFlowActivityViewForAlertViewrow.ZZViewName;
 
-                                if (!String.IsNullOrEmpty(x))
+                                if (!String.IsNullOrEmpty(strViewName))
                                 {
-                                    regionManager.RequestNavigate("MainRegion", new Uri(x + viewparameters.ToString(), UriKind.Relative));
+                                    regionManager.RequestNavigate("MainRegion", new Uri(strViewName + viewparameters.ToString(), UriKind.Relative));
                                 }
                             }
 
@@ -482,9 +476,7 @@ namespace MenuModule.ViewModels
                     if (objRS.objdbmlWorkFlowActivityViewForAlertView != null && objRS.objdbmlWorkFlowActivityViewForAlertView.Count > 0)
                     {
 
-                        // The empty collection made here is replaced on the next line, so the grid
-                        // ends up bound to the instance the service returned.
-                        objdbmlWorkFlowActivityViewForAlertViewList = new ObservableCollection<dbmlWorkFlowActivityViewForAlertView>();
+                        // The grid is bound to the instance the service returned.
                         objdbmlWorkFlowActivityViewForAlertViewList = objRS.objdbmlWorkFlowActivityViewForAlertView;
 
                     }
@@ -533,7 +525,6 @@ namespace MenuModule.ViewModels
                     if (objRS.objdbmlWorkFlowActivityViewForAlertView != null && objRS.objdbmlWorkFlowActivityViewForAlertView.Count > 0)
                     {
 
-                        objdbmlWorkFlowActivityViewForAlertViewList = new ObservableCollection<dbmlWorkFlowActivityViewForAlertView>();
                         objdbmlWorkFlowActivityViewForAlertViewList = objRS.objdbmlWorkFlowActivityViewForAlertView;
 
                     }
