@@ -189,7 +189,6 @@ namespace MenuModule.ViewModels
                 ExceptionHandleClass.MessageBoxExceptionHandle(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, System.Reflection.MethodBase.GetCurrentMethod().ReflectedType.Name.ToString(),
                     System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message.ToString());
             }
-            finally { }
         }
 
         private void UserFavoriteListGetByUserIdCompleted(object sender, UserFavoriteListGetByUserIdCompletedEventArgs e)
@@ -626,11 +625,11 @@ namespace MenuModule.ViewModels
                 // unchanged.
                 if (CurrentItem != null && !string.IsNullOrEmpty(CurrentItem.ViewTitleHindi) && !string.IsNullOrEmpty(CurrentItem.ViewTitle))
                 {
-                    ViewTitle = Convert.ToString(CurrentItem.ViewTitleHindi) + " / " + Convert.ToString(CurrentItem.ViewTitle);
+                    ViewTitle = CurrentItem.ViewTitleHindi + " / " + CurrentItem.ViewTitle;
                 }
                 else if (CurrentItem != null)
                 {
-                    ViewTitle = !string.IsNullOrEmpty(CurrentItem.ViewTitleHindi) ? Convert.ToString(CurrentItem.ViewTitleHindi) : !string.IsNullOrEmpty(CurrentItem.ViewTitle) ? Convert.ToString(CurrentItem.ViewTitle) : CurrentItem.BusinessProcessName;
+                    ViewTitle = !string.IsNullOrEmpty(CurrentItem.ViewTitleHindi) ? CurrentItem.ViewTitleHindi : !string.IsNullOrEmpty(CurrentItem.ViewTitle) ? CurrentItem.ViewTitle : CurrentItem.BusinessProcessName;
                 }
                 // Notifies bindings after CurrentItem is assigned here.
                 RaisePropertyChanged("CurrentItem");
